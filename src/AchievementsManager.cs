@@ -4,6 +4,7 @@ using UnityEngine.UI;
 
 public class AchievementsManager : MonoBehaviour
 {
+    public static AchievementsManager instance;
 
     public string Deaths10; // Die in 10 total
     public string Deaths100; // Die in 100 total
@@ -26,20 +27,46 @@ public class AchievementsManager : MonoBehaviour
     public string WithAllAchievements; // Get all achievements
 
 
+    void Awake()
+    {
+        instance = this;
+    }
+
     public void AddDeath()
     {
+        PlayerPrefs.SetInt("Deaths", PlayerPrefs.GetInt("Deaths") + 1);
+        CheckDeathsAchievements();
     }
 
 
     /// <summary>
-    /// The flags are locals, so they are lost when the method returns.
+    /// The flags are locals worked out afresh from the saved total of deaths, so each call reports
+    /// every tier reached so far.
     /// </summary>
     public void CheckDeathsAchievements()
     {
-        bool achvUnlocked10 = false;
-        bool achvUnlocked100 = false;
-        bool achvUnlocked500 = false;
-        bool achvUnlocked1000 = false;
+        int deaths = PlayerPrefs.GetInt("Deaths");
+        bool achvUnlocked10 = deaths >= 10;
+        bool achvUnlocked100 = deaths >= 100;
+        bool achvUnlocked500 = deaths >= 500;
+        bool achvUnlocked1000 = deaths >= 1000;
+
+        if(achvUnlocked10)
+        {
+            GetAchievement(Deaths10);
+        }
+        if(achvUnlocked100)
+        {
+            GetAchievement(Deaths100);
+        }
+        if(achvUnlocked500)
+        {
+            GetAchievement(Deaths500);
+        }
+        if(achvUnlocked1000)
+        {
+            GetAchievement(Deaths1000);
+        }
     }
 
     public void CheckLevelAchievements()
@@ -131,5 +158,6 @@ public class AchievementsManager : MonoBehaviour
 
     private void GetAchievement(string id)
     {
+        Social.ReportProgress(id, 100.0, (bool success) => { });
     }
 }

@@ -87,5 +87,6 @@ public class LevelManager : MonoBehaviour
 		LevelSelectManager.PassedLevel(LevelID,true,fewDeaths,gotAllCollectables);
 
 		UnlockNextLevel ();
+		AchievementsManager.instance.CheckLevelAchievements();
 	}
 }

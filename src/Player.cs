@@ -97,6 +97,7 @@ public class Player : MonoBehaviour
     public void Die()
     {
         Manager.currentLevelManager.Deaths++;
+        AchievementsManager.instance.AddDeath();
     }
 
     public void Replay()
