@@ -317,12 +317,15 @@ public class GameTests
 	}
 
 	[Fact]
-	public void MalformedOrNullProgressLeavesTheDefaults()
+	public void MissingMalformedOrNullProgressLeavesTheDefaults()
 	{
-		foreach(string text in new[] { "{not json", "null" })
+		foreach(string text in new[] { null, "{not json", "null" })
 		{
-			File.WriteAllText(dataPath + "/levelsdata.dat", text);
-			ExampleScene.Build();
+			if(text != null)
+			{
+				File.WriteAllText(dataPath + "/levelsdata.dat", text);
+				ExampleScene.Build();
+			}
 			Assert.Equal(30, LevelSelectManager.isUnlockedLevel.Length);
 			Assert.True(LevelSelectManager.isUnlockedLevel[0]);
 			Assert.False(LevelSelectManager.isUnlockedLevel[1]);

@@ -79,10 +79,12 @@ namespace UnityEngine
 		public static Quaternion identity { get { return new Quaternion(); } }
 	}
 
+	/// <summary>
+	/// Only handed to Debug.DrawRay, which draws nothing.
+	/// </summary>
 	public struct Color
 	{
-		public float r, g, b, a;
-		public static Color red { get { return new Color { r = 1, a = 1 }; } }
+		public static Color red { get { return new Color(); } }
 	}
 
 	public struct LayerMask
