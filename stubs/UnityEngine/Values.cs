@@ -15,7 +15,7 @@ namespace UnityEngine
 		}
 
 		public static Vector2 up { get { return new Vector2(0, 1); } }
-		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
+		internal float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 		public Vector2 normalized { get { return magnitude > 1e-5f ? this * (1 / magnitude) : new Vector2(); } }
 
 		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
