@@ -112,6 +112,8 @@ public class BreakingWall : MonoBehaviour, Break, IRestart
 			for(int i = 0; i < blocks.Length;i++)
 			{
 				blocks[i].isKinematic = true;
+				blocks[i].velocity = Vector2.zero;
+				blocks[i].angularVelocity = 0;
 
 				Transform p = blocks[i].transform;
 				p.position = BlockTransforms[i].position;

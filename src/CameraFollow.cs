@@ -19,12 +19,12 @@ public class CameraFollow : MonoBehaviour
 	
 	void LateUpdate () 
 	{
-		// The sign is -1 when the target is flipped, which mirrors the offsets to the side it
+		// The sign is -1 when the target is flipped, which mirrors the x offset to the side it
 		// faces.
 		float sign = Mathf.Sign(followTarget.localScale.x);
 		
 		targetPos.Set(followTarget.position.x + xOffset * sign,
-			              followTarget.position.y + yOffset * sign,
+			              followTarget.position.y + yOffset,
 			              	zOffset);
 
 

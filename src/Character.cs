@@ -21,9 +21,8 @@ public class Character : MonoBehaviour
 
     void Update()
     {
-        // Velocity is overwritten every frame, so the added jump force only affects the current
-        // frame.
-        rb.velocity = speed;
+        // Only the run speed is set each frame, so the jump force adds up while the button is held.
+        rb.velocity = new Vector2(speed.x, rb.velocity.y);
 
         if(Input.GetMouseButton(0))
         {

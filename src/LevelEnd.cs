@@ -9,7 +9,7 @@ public class LevelEnd : MonoBehaviour
     void OnTriggerEnter2D(Collider2D other)
     {
         // The check reads the tag of the entering collider itself.
-        if(other.collider2D.tag == "Player")
+        if(other.tag == "Player")
         {
             levelManager.LevelPassed();
         }

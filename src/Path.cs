@@ -23,7 +23,7 @@ public class Path : MonoBehaviour
         {
             yield return points[index];
 
-            if (index <= 0) {direction = 1; }
+            if (index <= 0) {direction = points.Length > 1 ? 1 : 0; }
             else if (index >= points.Length - 1 && !circular) { direction = -1; }
             else if (index >= points.Length - 1 && circular) { direction = 1; index = - 1; }
 

@@ -153,6 +153,10 @@ public class GameTests
 		player.FlipPlayer();
 		Run("wait 2");
 		Assert.Equal(-3, camera.position.x, 1);
+		Manager.Pause();
+		Manager.PlacePlayerAt(new Vector3(0, 20));
+		Run("wait 2");
+		Assert.Equal(21, camera.position.y, 1);
 		player.FlipPlayer();
 		Manager.PlacePlayerAt(new Vector3(102, .5f));
 		Run("wait 2");
@@ -415,6 +419,7 @@ public class GameTests
 		Assert.Equal(new[] { "Run" }, runner.GetComponent<Animator>().triggers);
 		Run("hold 0.5");
 		Assert.True(runner.position.y > start.y + .3f);
+		Assert.Equal(30, runner.GetComponent<Rigidbody2D>().velocity.y, 1);
 	}
 
 	[Fact]
@@ -445,5 +450,9 @@ public class GameTests
 		Assert.Equal(Vector3.zero, follower.transform.position);
 		Host.Frame();
 		Assert.Equal(1, follower.transform.position.x, 3);
+
+		path.points = path.points.Take(1).ToArray();
+		order = path.GetPoint();
+		Assert.Equal("P0,P0,P0,P0,P0,P0", Take());
 	}
 }

@@ -160,7 +160,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } }
-		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 
 		public bool CompareTag(string value)
 		{

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's 2D physics: bodies moved by gravity and velocity, box triggers
-// and rays against boxes. No collisions between bodies are simulated.
+// Stand-in for the Unity engine's 2D physics: bodies moved by velocity (kinematic ones without
+// gravity), box triggers and rays against boxes. No collisions between bodies are simulated.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,6 +10,7 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
+		public float angularVelocity;
 		public bool isKinematic;
 		public float gravityScale = 1;
 
@@ -85,9 +86,10 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Step()
 		{
-			foreach(Rigidbody2D body in Host.Active<Rigidbody2D>().Where(b => !b.isKinematic).ToList())
+			foreach(Rigidbody2D body in Host.Active<Rigidbody2D>().ToList())
 			{
-				body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
+				if(!body.isKinematic)
+					body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
 				body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
 			}
 			List<BoxCollider2D> boxes = Host.Active<BoxCollider2D>().Where(b => b.enabled).ToList();

@@ -14,6 +14,7 @@ namespace UnityEngine
 			this.y = y;
 		}
 
+		public static Vector2 zero { get { return new Vector2(); } }
 		public static Vector2 up { get { return new Vector2(0, 1); } }
 		internal float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 		public Vector2 normalized { get { return magnitude > 1e-5f ? this * (1 / magnitude) : new Vector2(); } }
