@@ -17,7 +17,7 @@ public class Collectable : MonoBehaviour
         if (ParticleEffect != null)
         {
             // create an instance of it
-            GameObject go = (GameObject)Instantiate(ParticleEffect, transform.position, Quaternion.identity);
+            GameObject go = Instantiate(ParticleEffect, transform.position, Quaternion.identity);
             // always parent particles to level
             go.transform.parent = transform.parent;
             // get the particle system

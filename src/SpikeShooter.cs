@@ -19,7 +19,7 @@ public class SpikeShooter : MonoBehaviour, IRestart
 		projectiles = new Rigidbody2D[3];
 
 		for (int i = 0; i < 3; i++){
-			GameObject temp = Instantiate(spike) as GameObject;
+			GameObject temp = Instantiate(spike);
 			temp.SetActive(false);
 			temp.transform.parent = transform;
 			projectiles[i] = temp.GetComponent<Rigidbody2D>();
