@@ -79,11 +79,11 @@ public class BreakingWall : MonoBehaviour, Break, IRestart
 			Vector2 dir = pos - hitPosition;
 			// The force shrinks with distance, so BreakForce 10 at 2 units gives 5 and at 0.5
 			// units gives 20. A block sitting on the hit point divides by zero.
-			float distance = BreakForce / Vector2.Distance(pos,hitPosition);
+			float force = BreakForce / Vector2.Distance(pos,hitPosition);
 
 			// Stretching x by 1.2 throws pieces more sideways than up.
 			dir.x *= 1.2f;
-			dir = dir.normalized * distance;
+			dir = dir.normalized * force;
 
 			blocks[i].AddForce(dir,ForceMode2D.Impulse);
 		}	
@@ -115,10 +115,10 @@ public class BreakingWall : MonoBehaviour, Break, IRestart
 				blocks[i].velocity = Vector2.zero;
 				blocks[i].angularVelocity = 0;
 
-				Transform p = blocks[i].transform;
-				p.position = BlockTransforms[i].position;
-				p.rotation = BlockTransforms[i].rotation;
-				p.localScale = BlockTransforms[i].localScale;
+				Transform blockTransform = blocks[i].transform;
+				blockTransform.position = BlockTransforms[i].position;
+				blockTransform.rotation = BlockTransforms[i].rotation;
+				blockTransform.localScale = BlockTransforms[i].localScale;
 			}
 		}
 

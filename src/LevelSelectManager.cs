@@ -143,8 +143,8 @@ public class LevelSelectManager : MonoBehaviour
 
     	currentOpenLevel = Instantiate(Levels[levelID], Vector3.zero, Quaternion.identity);
     	currentOpenLevel.GetComponent<LevelManager>().Initialize(levelID);
-    	Transform pos = currentOpenLevel.transform.Find("StartingSpot");
-    	Manager.instance.playerScript.SetStartingPos(pos.position);
+    	Transform startingSpot = currentOpenLevel.transform.Find("StartingSpot");
+    	Manager.instance.playerScript.SetStartingPos(startingSpot.position);
     	Manager.instance.playerScript.Replay();
     	Manager.Continue();
     }

@@ -19,10 +19,10 @@ public class SpikeShooter : MonoBehaviour, IRestart
 		projectiles = new Rigidbody2D[3];
 
 		for (int i = 0; i < 3; i++){
-			GameObject temp = Instantiate(spike);
-			temp.SetActive(false);
-			temp.transform.parent = transform;
-			projectiles[i] = temp.GetComponent<Rigidbody2D>();
+			GameObject projectile = Instantiate(spike);
+			projectile.SetActive(false);
+			projectile.transform.parent = transform;
+			projectiles[i] = projectile.GetComponent<Rigidbody2D>();
 		}
 		if(PlayOnAwake)
 			StartShooting();
