@@ -18,7 +18,7 @@ public class SpikeShooter : MonoBehaviour, IRestart
 	{
 		projectiles = new Rigidbody2D[3];
 
-		for (int i = 0; i < 3; i++){
+		for (int i = 0; i < projectiles.Length; i++){
 			GameObject projectile = Instantiate(spike);
 			projectile.SetActive(false);
 			projectile.transform.parent = transform;
